@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ExitGame : MonoBehaviour
+{
+	public void OnMouseDown()
+	{		
+		Application.Quit();
+	}		
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using EduUtils.Visual;
+using EduUtils.Events;
+
+public class ColoredCircles : MonoBehaviour
+{
+
+    public ObjectSequence[] circles;
+}

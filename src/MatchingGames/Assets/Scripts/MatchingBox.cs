@@ -1,0 +1,9 @@
+using UnityEngine;
+using EduUtils;
+
+
+public class MatchingBox : MonoBehaviour
+{
+
+    public GameObject macthingBox;
+}
