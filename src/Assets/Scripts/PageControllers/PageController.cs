@@ -46,6 +46,7 @@ public class PageController : MonoBehaviour {
                 GameObject top = new GameObject("AreaHandler");
                 AreaHandler _handler = top.AddComponent<AreaHandler>();
                 _handler.Init(definition, pageNumber, i);
+                _handler.OnGameCLick += OnGameClick;
                 _areaHandlers[i] = _handler;
             }
 
@@ -54,5 +55,12 @@ public class PageController : MonoBehaviour {
 
         Debug.LogError("jsonFile not found!");
         return false;
+    }
+
+    private void OnGameClick(string gameName, string leftImage, string rightImage) {
+        LoadHelper.selectedGameName = gameName;
+        LoadHelper._leftImage = leftImage;
+        LoadHelper._rightImage = rightImage;
+        EduUtils.Interface.Navigation.Navigator.getInstance().LoadLevel("Intro");
     }
 }

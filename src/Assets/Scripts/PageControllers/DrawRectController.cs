@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// A rectangle drawn on the page, that AreaTypePanel shows the settings of.
+public class DrawRectController : MonoBehaviour {
+}

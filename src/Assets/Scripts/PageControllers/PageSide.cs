@@ -1,0 +1,4 @@
+public enum PageSide {
+    LEFT,
+    RIGHT
+}
