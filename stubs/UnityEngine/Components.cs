@@ -24,7 +24,6 @@ namespace UnityEngine {
 		public string sortingLayerName;
 		public int sortingOrder;
 		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-		public Vector3 GetPosition(int index) { return positions[index]; }
 	}
 
 	public class TextMesh : Component {
@@ -32,7 +31,7 @@ namespace UnityEngine {
 	}
 
 	public class Camera : Component {
-		public const float ScreenWidth = 1024f, ScreenHeight = 768f;
+		const float ScreenWidth = 1024f, ScreenHeight = 768f;
 		public float orthographicSize = 5f;
 
 		// Orthographic: the screen's height spans twice orthographicSize, centred on the camera.

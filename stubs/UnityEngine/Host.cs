@@ -53,7 +53,7 @@ namespace UnityEngine {
 		}
 
 		static List<MonoBehaviour> Behaviours() { return LiveObjects().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList(); }
-		internal static IEnumerable<GameObject> LiveObjects() { return objects.Where(g => !g.destroyed).ToList(); }
+		internal static List<GameObject> LiveObjects() { return objects.ToList(); }
 
 		internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine) {
 			var r = new Routine { owner = owner, root = routine };
