@@ -23,7 +23,7 @@ namespace EduUtils.Sound {
 			manager.Play(this);
 		}
 
-		internal IEnumerator Start() {
+		internal IEnumerator PlayToEnd() {
 			int play = ++plays;
 			source.Play();
 			while (source.isPlaying) {

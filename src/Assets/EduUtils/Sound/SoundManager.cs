@@ -59,7 +59,7 @@ namespace EduUtils.Sound {
 			if (!sounds.Contains(sound)) {
 				sounds.Add(sound);
 			}
-			player.StartCoroutine(sound.Start());
+			player.StartCoroutine(sound.PlayToEnd());
 			return sound;
 		}
 
