@@ -50,10 +50,11 @@ namespace UnityEngine {
 			return clone;
 		}
 
-		// Copies what Unity serializes: public and [SerializeField] fields of scripts, all state of the engine's own components;
+		// Copies what Unity serializes: public and [SerializeField] fields of scripts, all state of the engine's own components
+		// but a script's Awake/Start flags, so that a clone of a running object starts afresh;
 		// references into the copied tree point into the clone.
 		static void CopyFields(Component from, Component to, Dictionary<Object, Object> map) {
-			for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType) {
+			for (Type t = from.GetType(); t != typeof(Component) && t != typeof(MonoBehaviour); t = t.BaseType) {
 				bool engine = t.Assembly == typeof(Object).Assembly;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					if (!engine && !f.IsPublic && !f.IsDefined(typeof(SerializeField)) || typeof(Delegate).IsAssignableFrom(f.FieldType))
