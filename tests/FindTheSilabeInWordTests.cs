@@ -6,33 +6,39 @@ using Xunit;
 
 public class FindTheSilabeInWordTests {
 	[Fact]
-	public void ChecksEachWordWithTheSilabeAndEndsInTheOutro() {
+	public void ChecksEachWordWithTheSilabeSetBySetAndEndsInTheOutro() {
 		Build.World();
 		var game = Build.Add<FindTheSilabeInWordGenericGame>("Game");
 		game.goodFX = Build.FX();
 		game.goodFXClip = Build.Clip();
 		game.badFXClip = Build.Clip();
-		var set = Build.Add<FindLetterInWordSet>("Set");
-		set.requirementClips = new[] { Build.Clip() };
-		set.reListenButtons = new[] { Build.Obj("Relisten", set.transform) };
-		set.itemSequences = new ObjectSequence[3];
-		set.boxes = new GameObject[3];
-		for (int i = 0; i < 3; i++) {
-			set.itemSequences[i] = Build.Seq("Item" + i, set.transform, "Word");
-			set.boxes[i] = Build.Obj("Box" + i, set.transform);
-			Build.Obj("Check", set.boxes[i].transform, false);
+		var sets = new FindLetterInWordSet[2];
+		for (int k = 0; k < 2; k++) {
+			var set = sets[k] = Build.Add<FindLetterInWordSet>("Set" + k);
+			set.requirementClips = new[] { Build.Clip() };
+			set.reListenButtons = new[] { Build.Obj("Relisten", set.transform) };
+			set.itemSequences = new ObjectSequence[3];
+			set.boxes = new GameObject[3];
+			for (int i = 0; i < 3; i++) {
+				set.itemSequences[i] = Build.Seq("Item" + i, set.transform, "Word");
+				set.boxes[i] = Build.Obj("Box" + i, set.transform);
+				Build.Obj("Check", set.boxes[i].transform, false);
+			}
 		}
-		game.sets = new[] { set.gameObject };
-		game.goodItems = new List<ObjectSequence> { set.itemSequences[0], set.itemSequences[2] };
+		game.sets = new[] { sets[0].gameObject, sets[1].gameObject };
+		game.goodItems = new List<ObjectSequence> { sets[0].itemSequences[0], sets[0].itemSequences[2], sets[1].itemSequences[1] };
 		Host.Run(0.1f);
 
-		Build.Click(set.boxes[1], set.boxes[1], set.boxes[0]);
-		Assert.True(set.boxes[0].transform.GetChild(0).gameObject.activeSelf);
-		Assert.False(set.boxes[1].transform.GetChild(0).gameObject.activeSelf);
-		Build.Click(set.boxes[2]);
+		Build.Click(sets[0].boxes[1], sets[0].boxes[1], sets[0].boxes[0]);
+		Assert.True(sets[0].boxes[0].transform.GetChild(0).gameObject.activeSelf);
+		Assert.False(sets[0].boxes[1].transform.GetChild(0).gameObject.activeSelf);
+		Build.Click(sets[0].boxes[2]);
+		Host.Run(1f);
+		Assert.False(sets[0].gameObject.activeSelf);
+		Build.Click(sets[1].boxes[1]);
 		Host.Run(1f);
 
 		Assert.Equal("Outro", Build.Scene);
-		Assert.Equal(50, StarsScoreHelper.originalScore);
+		Assert.Equal(66, StarsScoreHelper.originalScore);
 	}
 }

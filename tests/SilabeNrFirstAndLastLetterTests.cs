@@ -28,6 +28,9 @@ public class SilabeNrFirstAndLastLetterTests {
 		game.goodFirstLetterSequence = Build.Seq("GoodF", null, "a", "b");
 		game.goodLastLetterSequence = Build.Seq("GoodL", null, "a", "b");
 		Host.Run(0.1f);
+		// the game's object comes before its answer boxes: the answers stay hidden until the child gives them
+		foreach (ObjectSequence answer in new[] { game.goodNumberSequence, game.goodFirstLetterSequence, game.goodLastLetterSequence })
+			Assert.False(answer.CurrentChild.activeSelf);
 
 		Build.Click(ns[1], ns[0]);
 		Assert.True(game.goodNumberSequence.children[0].activeSelf);

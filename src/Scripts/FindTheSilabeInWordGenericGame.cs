@@ -71,7 +71,7 @@ public class FindTheSilabeInWordGenericGame : StarsMainGameScript<GameObject> {
 			child.AddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(BoxClicked);	
 		}
 		
-		numberOfGoodBoxes = goodItems.Count;
+		numberOfGoodBoxes = Array.FindAll(currentSetScript.itemSequences, goodItems.Contains).Length;
 		
 		sManager.CleanUp();
 		sManager.StopAll();

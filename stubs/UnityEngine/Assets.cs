@@ -17,7 +17,10 @@ namespace UnityEngine {
 	public class Sprite : Object {
 		public Texture2D texture { get; private set; }
 		public Rect rect { get; private set; }
+		// As Unity, refuses a rectangle that reaches past its texture.
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) {
+			if (texture != null && (rect.x < 0f || rect.y < 0f || rect.x + rect.width > texture.width || rect.y + rect.height > texture.height))
+				throw new ArgumentException("Could not create sprite (" + rect.x + ", " + rect.y + ", " + rect.width + ", " + rect.height + ") from a texture of " + texture.width + " x " + texture.height);
 			return new Sprite { texture = texture, rect = rect, name = texture == null ? null : texture.name };
 		}
 	}

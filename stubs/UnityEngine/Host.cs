@@ -16,7 +16,7 @@ namespace UnityEngine {
 		internal static List<Routine> coroutines = new List<Routine>();
 		internal static List<Invocation> invokes = new List<Invocation>();
 		internal static string pendingScene;
-		internal static int frame;
+		internal static int frame, scriptDepth;
 
 		public static bool HasQuit { get; internal set; }
 
@@ -24,7 +24,7 @@ namespace UnityEngine {
 		public static void Reset(string scene = "Main") {
 			foreach (GameObject go in objects.ToList()) Kill(go);
 			objects.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear();
-			pendingScene = null; frame = 0; HasQuit = false;
+			pendingScene = null; frame = scriptDepth = 0; HasQuit = false;
 			Time.time = 0f;
 			SceneManager.Reset(scene);
 		}
@@ -38,6 +38,8 @@ namespace UnityEngine {
 			frame++;
 			Time.time = frame * FrameTime;
 			List<MonoBehaviour> live = Behaviours();
+			foreach (MonoBehaviour b in live)
+				if (!b.awoken && b.gameObject.activeInHierarchy && !b.destroyed) b.Awaken(true);
 			foreach (MonoBehaviour b in live)
 				if (b.awoken && !b.started && b.gameObject.activeInHierarchy && !b.destroyed) b.Begin();
 			foreach (MonoBehaviour b in live)
@@ -66,7 +68,10 @@ namespace UnityEngine {
 			while (true) {
 				if (r.owner.destroyed || !r.owner.gameObject.activeInHierarchy) { coroutines.Remove(r); return; }
 				IEnumerator top = r.stack.Peek();
-				if (!top.MoveNext()) {
+				bool more;
+				scriptDepth++;
+				try { more = top.MoveNext(); } finally { scriptDepth--; }
+				if (!more) {
 					r.stack.Pop();
 					if (r.stack.Count == 0) { coroutines.Remove(r); return; }
 					continue;

@@ -196,12 +196,16 @@ namespace UnityEngine {
 				methods[key] = m;
 			}
 			if (m == null) return null;
+			Host.scriptDepth++;
 			try { return m.Invoke(this, null); }
 			catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
+			finally { Host.scriptDepth--; }
 		}
 
-		internal void Awaken() {
-			if (awoken) return;
+		// A script that a script adds or activates wakes at once; one that the host builds into a scene wakes, as a loaded
+		// scene's objects do, once its fields are set: at the next frame, before any Start.
+		internal void Awaken(bool built = false) {
+			if (awoken || Host.scriptDepth == 0 && !built) return;
 			awoken = true;
 			Call("Awake");
 		}

@@ -4,12 +4,12 @@ namespace EduUtils.Visual {
 	// Shows one of its children at a time: the current one.
 	public class ObjectSequence : MonoBehaviour {
 		public GameObject[] children;
-		private uint currentChildIndex;
+		[SerializeField] private uint currentChildIndex;
 
 		public GameObject CurrentChild { get { return children[currentChildIndex]; } }
 		public uint CurrentChildIndex { get { return currentChildIndex; } }
 
-		void Start() {
+		void Awake() {
 			setCurrentChildIndex(currentChildIndex);
 		}
 

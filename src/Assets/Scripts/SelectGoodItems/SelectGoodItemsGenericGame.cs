@@ -135,7 +135,7 @@ public class SelectGoodItemsGenericGame : EduUtils.Interface.StarsMainGameScript
 				target.CurrentChild.GetComponent<ObjectSequence>().setCurrentChildIndex(1);
 
 				// remove the item's index from the candidates
-				goodItems.Remove(target);
+				goodItemIndexes.Remove(target.CurrentChildIndex);
 				
 
 				// register answer with the question class
@@ -161,7 +161,7 @@ public class SelectGoodItemsGenericGame : EduUtils.Interface.StarsMainGameScript
 	void GoodFX_ParticleSystemDone(ParticleSystemEvent target)
 	{
 		// check if the game should end, because all possible good items have been found
-		if( goodItems.Count == 0 )
+		if( goodItemIndexes.Count == 0 )
 		{
 			Debug.Log("END GAME!");
 			// kill the gameobject INTEGRALLY
