@@ -27,6 +27,10 @@ public class ObjectColorMatchTests {
 		Assert.Equal(1u, Inner(game.topBoxes[0]).CurrentChildIndex);
 		Build.Click(game.bottomBoxes[1].CurrentChild);
 		Assert.Equal(0u, Inner(game.topBoxes[0]).CurrentChildIndex);
+		Build.Click(game.topBoxes[1].gameObject, game.bottomBoxes[0].CurrentChild);
+		Host.Run(0.5f);
+		Build.Click(game.topBoxes[0].gameObject, game.bottomBoxes[1].CurrentChild);
+		Assert.DoesNotContain(Object.FindObjectsOfType<AudioSource>(), s => s.clip == game.badFXClip && s.isPlaying);
 		Build.Click(game.topBoxes[0].gameObject, game.bottomBoxes[0].CurrentChild);
 		Assert.False(game.bottomBoxes[0].CurrentChild.transform.GetChild(2).gameObject.activeSelf);
 		Host.Run(1f);

@@ -90,6 +90,7 @@ public class ColorizeLettersGenericGame : StarsMainGameScript<ObjectSequence>
 
                 target.setCurrentChildIndex(1);
                 goodLetters.Remove(target);
+                target.gameObject.GetComponent<SequenceMouseEvent>().MouseEvent -= LetterClicked;
 
                 if (goodLetters.Count == 0)
                 {

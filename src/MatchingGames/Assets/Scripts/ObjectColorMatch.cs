@@ -117,9 +117,9 @@ public class ObjectColorMatch : EduUtils.Interface.StarsMainGameScript<string>
 			} 
 			else {
 				//if the player has already chosen these two, no need to anything
-				if (_selectedMatches.Count == 2)
+				for (int i = 0; i < _selectedMatches.Count; i += 2)
 				{
-					bool allEqual = tempSelectedMatches.SequenceEqual(_selectedMatches);
+					bool allEqual = tempSelectedMatches.SequenceEqual(_selectedMatches.GetRange(i, 2));
 					if (allEqual)
 					{
 						ResetTargets();
