@@ -99,7 +99,7 @@ public class FirstLetterGenericGame : StarsMainGameScript<ObjectSequence>
                 coloredLetters[letterIndex].SetActive(true);
 
                 RegisterAnswer(target, true);
-                ParticleSystemCleaner fx = (ParticleSystemCleaner)Instantiate(goodFX, itemSequence.CurrentChild.transform.position, Quaternion.identity);
+                ParticleSystemCleaner fx = Instantiate(goodFX, itemSequence.CurrentChild.transform.position, Quaternion.identity);
                 fx.ParticleSystemDone += new ParticleSystemEvent.ParticlySystemDoneDelegate(GoodFX_ParticleSystemDone);
             }
             else if (IsUniqueBadAnswer(target))

@@ -128,7 +128,7 @@ public class ColorizeFirstAndLastLetterGenericGame : StarsMainGameScript<ObjectS
 					
 					if (! isYellowSpotActive) {
 						canClick = false;
-						ParticleSystemCleaner newgoodFX = (ParticleSystemCleaner)Instantiate(goodFX, itemSequence.CurrentChild.transform.position, Quaternion.identity);
+						ParticleSystemCleaner newgoodFX = Instantiate(goodFX, itemSequence.CurrentChild.transform.position, Quaternion.identity);
 						newgoodFX.ParticleSystemDone += new ParticleSystemEvent.ParticlySystemDoneDelegate(GoodFX_ParticleSystemDone);
 					} else {
 						Instantiate(goodFX, itemSequence.CurrentChild.transform.position, Quaternion.identity);

@@ -59,7 +59,7 @@ public class FindRightSentencesGenericGame : StarsMainGameScript<GameObject> {
 					
 					if (goodSentences <= 0) {
 						canClick = false;
-						ParticleSystemCleaner newgoodFX = (ParticleSystemCleaner)Instantiate(goodFX, target.transform.position, Quaternion.identity);
+						ParticleSystemCleaner newgoodFX = Instantiate(goodFX, target.transform.position, Quaternion.identity);
 						newgoodFX.ParticleSystemDone += new ParticleSystemEvent.ParticlySystemDoneDelegate(GoodFX_ParticleSystemDone);
 						
 					} else {

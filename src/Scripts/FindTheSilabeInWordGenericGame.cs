@@ -104,7 +104,7 @@ public class FindTheSilabeInWordGenericGame : StarsMainGameScript<GameObject> {
 					
 					if (numberOfGoodBoxes <= 0) {
 						canClick = false;
-						ParticleSystemCleaner newgoodFX = (ParticleSystemCleaner)Instantiate(goodFX, target.transform.position, Quaternion.identity);
+						ParticleSystemCleaner newgoodFX = Instantiate(goodFX, target.transform.position, Quaternion.identity);
 						newgoodFX.ParticleSystemDone += new ParticleSystemEvent.ParticlySystemDoneDelegate(GoodFX_ParticleSystemDone);
 
 					} else {

@@ -112,7 +112,7 @@ public class RebusGenericGame : StarsMainGameScript<String>{
 			RegisterAnswer(formedWord, true);
 			
 			cadre[currentRowIndex].gameObject.SetActive(false);
-			ParticleSystemCleaner newgoodFX = (ParticleSystemCleaner)Instantiate(goodFX, cadre[currentRowIndex].transform.position, Quaternion.identity);
+			ParticleSystemCleaner newgoodFX = Instantiate(goodFX, cadre[currentRowIndex].transform.position, Quaternion.identity);
 			newgoodFX.ParticleSystemDone += new ParticleSystemEvent.ParticlySystemDoneDelegate(GoodFX_ParticleSystemDone);
 	
 		} else {

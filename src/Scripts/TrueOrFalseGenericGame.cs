@@ -83,7 +83,7 @@ public class TrueOrFalseGenericGame : StarsMainGameScript<ObjectSequence> {
 						mainButtonSequence.setCurrentChildIndex(2);
 					}
 					
-					ParticleSystemCleaner newgoodFX = (ParticleSystemCleaner)Instantiate(goodFX, target.transform.position, Quaternion.identity);
+					ParticleSystemCleaner newgoodFX = Instantiate(goodFX, target.transform.position, Quaternion.identity);
 					newgoodFX.ParticleSystemDone += new ParticleSystemEvent.ParticlySystemDoneDelegate(GoodFX_ParticleSystemDone);
 				} else {
 					if (IsUniqueBadAnswer(target)){

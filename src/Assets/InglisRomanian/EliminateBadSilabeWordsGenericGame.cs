@@ -112,7 +112,7 @@ public class EliminateBadSilabeWordsGenericGame : StarsMainGameScript<ObjectSequ
                 if (numberOfBadBoxes <= 0)
                 {
                     canClick = false;
-                    ParticleSystemCleaner fx = (ParticleSystemCleaner)Instantiate(goodFX, target.transform.position, Quaternion.identity);
+                    ParticleSystemCleaner fx = Instantiate(goodFX, target.transform.position, Quaternion.identity);
                     fx.ParticleSystemDone += new ParticleSystemEvent.ParticlySystemDoneDelegate(GoodFX_ParticleSystemDone);
                 }
                 else

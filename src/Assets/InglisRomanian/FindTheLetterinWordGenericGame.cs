@@ -118,7 +118,7 @@ public class FindTheLetterinWordGenericGame : StarsMainGameScript<GameObject>
                 if (numberOfGoodBoxes <= 0)
                 {
                     canClick = false;
-                    ParticleSystemCleaner fx = (ParticleSystemCleaner)Instantiate(goodFX, target.transform.position, Quaternion.identity);
+                    ParticleSystemCleaner fx = Instantiate(goodFX, target.transform.position, Quaternion.identity);
                     fx.ParticleSystemDone += new ParticleSystemEvent.ParticlySystemDoneDelegate(GoodFX_ParticleSystemDone);
                 }
                 else

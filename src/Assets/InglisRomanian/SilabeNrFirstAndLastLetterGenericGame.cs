@@ -195,7 +195,7 @@ public class SilabeNrFirstAndLastLetterGenericGame : StarsMainGameScript<ObjectS
                 Debug.Log("Good!");
                 goodFXSoundClip.Play();
                 RegisterAnswer(target, true);
-                ParticleSystemCleaner fx = (ParticleSystemCleaner)Instantiate(goodFX, target.CurrentChild.transform.position, Quaternion.identity);
+                ParticleSystemCleaner fx = Instantiate(goodFX, target.CurrentChild.transform.position, Quaternion.identity);
                 fx.ParticleSystemDone += new ParticleSystemEvent.ParticlySystemDoneDelegate(NumbersFX_ParticleSystemDone);
             }
             else if (IsUniqueBadAnswer(target))
@@ -234,7 +234,7 @@ public class SilabeNrFirstAndLastLetterGenericGame : StarsMainGameScript<ObjectS
                 Debug.Log("Good!");
                 goodFXSoundClip.Play();
                 RegisterAnswer(target, true);
-                ParticleSystemCleaner fx = (ParticleSystemCleaner)Instantiate(goodFX, target.CurrentChild.transform.position, Quaternion.identity);
+                ParticleSystemCleaner fx = Instantiate(goodFX, target.CurrentChild.transform.position, Quaternion.identity);
                 fx.ParticleSystemDone += new ParticleSystemEvent.ParticlySystemDoneDelegate(FirstLetterFX_ParticleSystemDone);
             }
             else if (IsUniqueBadAnswer(target))
@@ -272,7 +272,7 @@ public class SilabeNrFirstAndLastLetterGenericGame : StarsMainGameScript<ObjectS
                 Debug.Log("Good!");
                 goodFXSoundClip.Play();
                 RegisterAnswer(target, true);
-                ParticleSystemCleaner fx = (ParticleSystemCleaner)Instantiate(goodFX, target.CurrentChild.transform.position, Quaternion.identity);
+                ParticleSystemCleaner fx = Instantiate(goodFX, target.CurrentChild.transform.position, Quaternion.identity);
                 fx.ParticleSystemDone += new ParticleSystemEvent.ParticlySystemDoneDelegate(GoodFX_ParticleSystemDone);
             }
             else if (IsUniqueBadAnswer(target))

@@ -96,7 +96,7 @@ public class CheckGoodBetweenTwoGenericGame : EduUtils.Interface.StarsMainGameSc
 				// show the image behind the card
 				target.transform.GetChild(0).gameObject.SetActive(true);
 				// do the full bang ( figuratively speaking that is... )
-				ParticleSystemCleaner ps = (ParticleSystemCleaner)Instantiate(goodFX, target.transform.position, Quaternion.identity);
+				ParticleSystemCleaner ps = Instantiate(goodFX, target.transform.position, Quaternion.identity);
 				ps.ParticleSystemDone += GoodFX_ParticleSystemDone;
 			}
 			else if( IsUniqueBadAnswer(target) ) 

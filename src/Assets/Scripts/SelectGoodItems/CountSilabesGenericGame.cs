@@ -101,7 +101,7 @@ public class CountSilabesGenericGame : EduUtils.Interface.StarsMainGameScript<in
 				// show the button's checker
 				target.transform.GetChild(1).gameObject.SetActive(true);
 				// do the full bang ( figuratively speaking that is... )
-				ParticleSystemCleaner ps = (ParticleSystemCleaner)Instantiate(goodFX, silabeObjectSequence.CurrentChild.transform.position, Quaternion.identity);
+				ParticleSystemCleaner ps = Instantiate(goodFX, silabeObjectSequence.CurrentChild.transform.position, Quaternion.identity);
 				ps.ParticleSystemDone += GoodFX_ParticleSystemDone;
 			}
 			else if( IsUniqueBadAnswer(buttonIndex) ) 

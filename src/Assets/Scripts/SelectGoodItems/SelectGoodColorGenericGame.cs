@@ -102,7 +102,7 @@ public class SelectGoodColorGenericGame : EduUtils.Interface.StarsMainGameScript
 				goodFXSoundClip.Play();
 				
 				// do the full bang ( figuratively speaking that is... )
-				ParticleSystemCleaner ps = (ParticleSystemCleaner)Instantiate(goodFX, target.transform.position, Quaternion.identity);
+				ParticleSystemCleaner ps = Instantiate(goodFX, target.transform.position, Quaternion.identity);
 				ps.ParticleSystemDone += GoodFX_ParticleSystemDone;
 			}
 			else if( IsUniqueBadAnswer(buttonIndex) ) 

@@ -142,7 +142,7 @@ public class SelectGoodItemsGenericGame : EduUtils.Interface.StarsMainGameScript
 				RegisterAnswer(target.CurrentChildIndex,true);
 
 				// do the full bang ( figuratively speaking that is... )
-				ParticleSystemCleaner ps = (ParticleSystemCleaner)Instantiate(goodFX, target.transform.position, Quaternion.identity);
+				ParticleSystemCleaner ps = Instantiate(goodFX, target.transform.position, Quaternion.identity);
 				ps.ParticleSystemDone += GoodFX_ParticleSystemDone;
 				
 			}

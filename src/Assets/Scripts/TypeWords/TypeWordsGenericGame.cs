@@ -214,7 +214,7 @@ public class TypeWordsGenericGame : EduUtils.Interface.StarsMainGameScript<strin
 			// register answer with the question class
 			RegisterAnswer(answer,true);
 			// do the full bang ( figuratively speaking that is... )
-			ParticleSystemCleaner ps = (ParticleSystemCleaner)Instantiate(goodFX, itemSequence.CurrentChild.transform.position, Quaternion.identity);
+			ParticleSystemCleaner ps = Instantiate(goodFX, itemSequence.CurrentChild.transform.position, Quaternion.identity);
 			ps.ParticleSystemDone += GoodFX_ParticleSystemDone;
 		}
 		else if( IsUniqueBadAnswer(answer) )

@@ -236,7 +236,7 @@ public class MatchObjectsWithSilabesGenericGame : StarsMainGameScript<string>
         if (goodAnswersCount >= max)
         {
             canClick = false;
-            ParticleSystemCleaner ps = (ParticleSystemCleaner)Instantiate(goodFX, target.transform.position, Quaternion.identity);
+            ParticleSystemCleaner ps = Instantiate(goodFX, target.transform.position, Quaternion.identity);
             ps.ParticleSystemDone += GoodFX_ParticleSystemDone;
         }
         else

@@ -95,7 +95,7 @@ public class ColorizeLettersGenericGame : StarsMainGameScript<ObjectSequence>
                 if (goodLetters.Count == 0)
                 {
                     canClick = false;
-                    ParticleSystemCleaner ps = (ParticleSystemCleaner)Instantiate(goodFX, itemSequence.CurrentChild.transform.position, Quaternion.identity);
+                    ParticleSystemCleaner ps = Instantiate(goodFX, itemSequence.CurrentChild.transform.position, Quaternion.identity);
                     ps.ParticleSystemDone += GoodFX_ParticleSystemDone;
                 }
                 else

@@ -94,7 +94,7 @@ public class MatchLowerWithUpperCaseGenericGame : StarsMainGameScript<ObjectSequ
                     if (numberOfWordsRemaining <= badWordCount)
                     {
                         canClick = false;
-                        ParticleSystemCleaner ps = (ParticleSystemCleaner)Instantiate(goodFX, target.transform.position, Quaternion.identity);
+                        ParticleSystemCleaner ps = Instantiate(goodFX, target.transform.position, Quaternion.identity);
                         ps.ParticleSystemDone += GoodFX_ParticleSystemDone;
                     }
                     else

@@ -217,7 +217,7 @@ public class CompleteSilabesGenericGame : StarsMainGameScript<string>
                 blinkingSquare.SetActive(true);
             }
 
-            ParticleSystemCleaner ps = (ParticleSystemCleaner)Instantiate(goodFX, itemSequence.CurrentChild.transform.position, Quaternion.identity);
+            ParticleSystemCleaner ps = Instantiate(goodFX, itemSequence.CurrentChild.transform.position, Quaternion.identity);
             ps.ParticleSystemDone += GoodFX_ParticleSystemDone;
         }
         else
