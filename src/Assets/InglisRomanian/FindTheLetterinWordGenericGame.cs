@@ -69,12 +69,12 @@ public class FindTheLetterinWordGenericGame : StarsMainGameScript<GameObject>
 
         foreach (GameObject reListenBtn in currentSetScript.reListenButtons)
         {
-            reListenBtn.AddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(DoRelisten); ;
+            reListenBtn.AddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(DoRelisten);
         }
 
         foreach (GameObject box in currentSetScript.boxes)
         {
-            box.AddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(BoxClicked); ;
+            box.AddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(BoxClicked);
         }
 
         numberOfGoodBoxes = 0;

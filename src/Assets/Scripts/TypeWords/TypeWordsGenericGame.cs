@@ -187,7 +187,7 @@ public class TypeWordsGenericGame : EduUtils.Interface.StarsMainGameScript<strin
 		bifaButton.transform.localScale = Vector3.one*0.8f;
 		CheckAnswer();
 		yield return new WaitForSeconds(0.08f);
-		bifaButton.transform.localScale = Vector3.one*1;
+		bifaButton.transform.localScale = Vector3.one;
 	}
 	
 	// when the players wants to check his answer

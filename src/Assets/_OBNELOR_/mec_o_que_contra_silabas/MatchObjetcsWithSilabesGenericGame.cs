@@ -222,9 +222,7 @@ public class MatchObjectsWithSilabesGenericGame : StarsMainGameScript<string>
 
         otherTarget.transform.GetChild(0).gameObject.SetActive(false);
 
-        LineRenderer lr = null;
-        Vector3 ep = otherTarget.transform.position;
-        InitializeLineRenderer(ep, target.transform.position, lr);
+        InitializeLineRenderer(otherTarget.transform.position, target.transform.position, null);
 
         DestroyLineRenderer();
 
