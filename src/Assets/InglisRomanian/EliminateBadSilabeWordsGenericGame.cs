@@ -121,8 +121,8 @@ public class EliminateBadSilabeWordsGenericGame : StarsMainGameScript<ObjectSequ
                     Instantiate(goodFX, target.transform.position, Quaternion.identity);
                 }
 
-                int tmpIndex = System.Array.IndexOf(currentSetScript.itemSequences, target);
-                currentSetScript.reListenButtons[tmpIndex].SetActive(false);
+                int itemIndex = System.Array.IndexOf(currentSetScript.itemSequences, target);
+                currentSetScript.reListenButtons[itemIndex].SetActive(false);
                 target.gameObject.SetActive(false);
             }
             else if (IsUniqueBadAnswer(target))

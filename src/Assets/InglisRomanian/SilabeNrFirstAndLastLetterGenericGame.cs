@@ -100,11 +100,11 @@ public class SilabeNrFirstAndLastLetterGenericGame : StarsMainGameScript<ObjectS
 
         // ascund raspunsurile
         goodNumberSequence.CurrentChild.SetActive(false);
-        int tmpIndex = GetIndex(silabeFirstAndLastLetter.firstLetter, goodFirstLetterSequence);
-        goodFirstLetterSequence.setCurrentChildIndex(tmpIndex);
+        int firstLetterIndex = GetIndex(silabeFirstAndLastLetter.firstLetter, goodFirstLetterSequence);
+        goodFirstLetterSequence.setCurrentChildIndex(firstLetterIndex);
         goodFirstLetterSequence.CurrentChild.SetActive(false);
-        int tmpIndexl = GetIndex(silabeFirstAndLastLetter.lastLetter, goodLastLetterSequence);
-        goodLastLetterSequence.setCurrentChildIndex(tmpIndexl);
+        int lastLetterIndex = GetIndex(silabeFirstAndLastLetter.lastLetter, goodLastLetterSequence);
+        goodLastLetterSequence.setCurrentChildIndex(lastLetterIndex);
         goodLastLetterSequence.CurrentChild.SetActive(false);
 
         if (moreThanSevenLetters)
@@ -114,17 +114,17 @@ public class SilabeNrFirstAndLastLetterGenericGame : StarsMainGameScript<ObjectS
             do
             {
                 randomBadLetter2 = Random.Range(0, firstLettersSequence.Length);
-            } while (randomBadLetter2 == randomBadLetter1 || (firstLettersSequence[randomBadLetter2].CurrentChildIndex == tmpIndex));
-            if (MustChangeLetter(tmpIndex))
+            } while (randomBadLetter2 == randomBadLetter1 || (firstLettersSequence[randomBadLetter2].CurrentChildIndex == firstLetterIndex));
+            if (MustChangeLetter(firstLetterIndex))
             {
-                firstLettersSequence[randomBadLetter1].setCurrentChildIndex(tmpIndex);
-                lastLettersSequence[randomBadLetter1].setCurrentChildIndex(tmpIndex);
+                firstLettersSequence[randomBadLetter1].setCurrentChildIndex(firstLetterIndex);
+                lastLettersSequence[randomBadLetter1].setCurrentChildIndex(firstLetterIndex);
             }
 
-            if (MustChangeLetter(tmpIndexl))
+            if (MustChangeLetter(lastLetterIndex))
             {
-                firstLettersSequence[randomBadLetter2].setCurrentChildIndex(tmpIndexl);
-                lastLettersSequence[randomBadLetter2].setCurrentChildIndex(tmpIndexl);
+                firstLettersSequence[randomBadLetter2].setCurrentChildIndex(lastLetterIndex);
+                lastLettersSequence[randomBadLetter2].setCurrentChildIndex(lastLetterIndex);
             }
 
 
@@ -168,14 +168,14 @@ public class SilabeNrFirstAndLastLetterGenericGame : StarsMainGameScript<ObjectS
 
     int GetIndex(string letter, ObjectSequence letterSequence)
     {
-        int tmpIndex = 0;
+        int index = 0;
         for (int i = 0; i < letterSequence.children.Length; i++)
             if (letterSequence.children[i].name.ToLower() == letter.ToLower())
             {
-                tmpIndex = i;
+                index = i;
                 break;
             }
-        return tmpIndex;
+        return index;
 
     }
 

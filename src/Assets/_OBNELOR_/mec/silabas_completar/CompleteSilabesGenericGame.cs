@@ -190,25 +190,25 @@ public class CompleteSilabesGenericGame : StarsMainGameScript<string>
 
     void CheckAnswer()
     {
-        string s = string.Empty;
+        string answer = string.Empty;
         for (int i = 0; i < letters[currentItemIndex].Length; i++)
         {
             if (letters[currentItemIndex][i].gameObject.activeSelf)
             {
-                s += letters[currentItemIndex][i].CurrentChild.name;
+                answer += letters[currentItemIndex][i].CurrentChild.name;
             }
         }
 
-        string c = itemSequence.CurrentChild.name.ToLower();
-        if (c == "x") c = "xx";
+        string word = itemSequence.CurrentChild.name.ToLower();
+        if (word == "x") word = "xx";
 
-        if (c == s.ToLower())
+        if (word == answer.ToLower())
         {
             canClick = false;            
 
             Debug.Log("Good!");
             goodFXSoundClip.Play();
-            RegisterAnswer(s, true);
+            RegisterAnswer(answer, true);
 
             if (doSquareBlink != null)
             {
@@ -222,9 +222,9 @@ public class CompleteSilabesGenericGame : StarsMainGameScript<string>
         }
         else
         {
-            if (IsUniqueBadAnswer(s))
+            if (IsUniqueBadAnswer(answer))
             {
-                RegisterAnswer(s, false);
+                RegisterAnswer(answer, false);
                 Debug.Log("Bad!");
                 badFXSoundClip.Play();
             }
