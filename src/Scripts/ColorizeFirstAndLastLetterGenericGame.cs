@@ -184,7 +184,3 @@ public class ColorizeFirstAndLastLetterGenericGame : StarsMainGameScript<ObjectS
 		}
 	}
 }
-
-public class ShuffledLetters : MonoBehaviour {
-	public string shuffledLetters = string.Empty;
-}

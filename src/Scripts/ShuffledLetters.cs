@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class ShuffledLetters : MonoBehaviour {
+	public string shuffledLetters = string.Empty;
+}
